@@ -100,8 +100,7 @@ public class CSVRender : MonoBehaviour
 
             for (int index = 0; index < length; index++)
                 sb.AppendLine(string.Join(delimiter, output[index]));
-            // Every file goes to the same path, so each one overwrites the last and only the final
-            // file remains.
+            // Each file is named after fileName and currentFileCount, so none overwrites another.
             string filePath = getPath();
 
             StreamWriter outStream = File.CreateText(filePath);
@@ -114,7 +113,7 @@ public class CSVRender : MonoBehaviour
 
     private string getPath()
     {
-        return Application.persistentDataPath + "/.csv";
+        return Application.persistentDataPath + "/" + fileName + currentFileCount + ".csv";
     }
 
     public void ScaleInput(float valueScale)
