@@ -174,7 +174,7 @@ public class BallController : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D coll)
     {
         isOnGround = false;
-        isTouchX2Ball = false;
+        if (!coll.gameObject.CompareTag("Brickx2Ball")) isTouchX2Ball = false;
         if (!coll.gameObject.CompareTag("Floor") && !coll.gameObject.CompareTag("Star")
             && !coll.gameObject.CompareTag("BrickBonus"))
         {
