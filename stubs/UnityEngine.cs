@@ -166,7 +166,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
 
     public class Behaviour : Component
@@ -334,7 +333,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var value) ? value : defaultValue;
+        public static int GetInt(string key) => ints.TryGetValue(key, out var value) ? value : 0;
         public static void SetInt(string key, int value) => ints[key] = value;
     }
 
