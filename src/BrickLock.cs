@@ -14,6 +14,7 @@ public class BrickLock : BrickController
         // and the count guard.
         EventManager.Instance.AddListener<BrickLockEvent>(LockBrick);
         isLock = true;
+        sprLock.SetActive(true);
         base.OnEnable();
     }
 

@@ -10,7 +10,7 @@ public abstract class MonoSingleton <T>: MonoBehaviour where T : MonoSingleton<T
         {
             // Uses a cached or scene instance first and creates a new GameObject only when none
             // exists.
-            instance = instance ?? (FindObjectOfType(typeof(T)) as T);
+            instance = instance != null ? instance : (FindObjectOfType(typeof(T)) as T);
             instance = instance ?? new GameObject (typeof(T).ToString(), typeof (T)).GetComponent<T>();
             return instance;
         }

@@ -69,6 +69,7 @@ public class BrickTests : SceneTest
         locked.gameObject.SetActive(false);
         locked.gameObject.SetActive(true);
         Assert.True(locked.isLock);
+        Assert.True(locked.sprLock.activeSelf);
     }
 
     [Fact]
@@ -129,5 +130,8 @@ public class BrickTests : SceneTest
         scene.lockedBrick.Refresh(1);
         GameScene.Hit(ball.gameObject, scene.lockedBrick.gameObject, new Vector2(0, -1));
         Assert.Equal(MapEvent.MAP_STATE.VICTORY, Assert.Single(raised).currentState);
+
+        Object.Destroy(EventManager.Instance.gameObject); // as a scene change does
+        Assert.True(EventManager.Instance != null);
     }
 }
