@@ -20,9 +20,9 @@ public class FloorDestroy : MonoBehaviour
             return;
         }
 
-        // Mode 0 offers a continue when the shooter can still retrieve balls; every other mode
-        // ends the game at once.
-        if ((int)GameManager.Instance.modeGame == 0)
+        // Classic mode offers a continue when the shooter can still retrieve balls; every other
+        // mode ends the game at once.
+        if (GameManager.Instance.modeGame == GameManager.MODE_GAME.CLASSIC)
         {
             if (BallShooter.Instance.canRetrieve)
             {
