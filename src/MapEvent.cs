@@ -9,8 +9,8 @@ public class MapEvent : IEventParameterBase
 	{
 		VICTORY = 0
 	}
-	public MapEvent.MAP_STATE currentState;
-	public MapEvent(MapEvent.MAP_STATE eventState)
+	public MAP_STATE currentState;
+	public MapEvent(MAP_STATE eventState)
 	{
 		this.currentState = eventState;
 	}
