@@ -40,40 +40,40 @@ public class CSVRender : MonoBehaviour
                 {
                     // Integer roll 0 to 99: values 0 to 11 (12%) give a special brick, 12 to 74
                     // (63%) a normal brick, 75 to 99 (25%) an empty cell.
-                    float i = Random.Range(0, 100);
-                    if (i < 11.9)
+                    float cellRoll = Random.Range(0, 100);
+                    if (cellRoll < 11.9)
                     {
                         int specialId = specialIdClassic[Random.Range(0, specialIdClassic.Length)];
                         // Special cells always get ".1", e.g. "22.1".
                         rowDataTemp[j] = specialId + ".1";
                     }
-                    else if (i < 75)
+                    else if (cellRoll < 75)
                     {
                         // Int Random.Range excludes the maximum, so health runs from
                         // minBrickHealth to maxBrickHealth - 1.
                         int brickHealth = Random.Range(minBrickHealth, maxBrickHealth);
 
-                        int j_ = Random.Range(0, 100);
+                        int typeRoll = Random.Range(0, 100);
 
                         // Type weights: index 0 74%, 2 5%, 3 6%, 4 7%, 5 8%; index 1 is never
                         // picked, so bricksType needs at least six entries.
-                        if (j_ < 74)
+                        if (typeRoll < 74)
                         {
                             rowDataTemp[j] = bricksType[0] + "." + brickHealth;
                         }
-                        else if (j_ < 79)
+                        else if (typeRoll < 79)
                         {
                             rowDataTemp[j] = bricksType[2] + "." + brickHealth;
                         }
-                        else if (j_ < 85)
+                        else if (typeRoll < 85)
                         {
                             rowDataTemp[j] = bricksType[3] + "." + brickHealth;
                         }
-                        else if (j_ < 92)
+                        else if (typeRoll < 92)
                         {
                             rowDataTemp[j] = bricksType[4] + "." + brickHealth;
                         }
-                        else if (j_ < 100)
+                        else if (typeRoll < 100)
                         {
                             rowDataTemp[j] = bricksType[5] + "." + brickHealth;
                         }
